@@ -1,0 +1,30 @@
+using Caliburn.Micro;
+using System;
+using System.ComponentModel;
+
+namespace ZalmeVia.Models
+{
+    /// <summary>
+    /// Runs the action on a BackgroundWorker and raises Completed when the worker finishes, on the
+    /// thread the worker uses to report completion.
+    /// </summary>
+    public class BackgroundCoRoutine : IResult
+    {
+        private readonly Action action;
+        public event EventHandler<ResultCompletionEventArgs> Completed = delegate { };
+        public BackgroundCoRoutine(Action action)
+        {
+            this.action = action;
+        }
+        public void Execute(CoroutineExecutionContext context)
+        {
+            // Disposing right after the start does not stop the work already queued.
+            using (BackgroundWorker worker = new BackgroundWorker())
+            {
+                worker.DoWork += (s, e) => action();
+                worker.RunWorkerCompleted += (s, e) => Completed(this, new ResultCompletionEventArgs());
+                worker.RunWorkerAsync();
+            }
+        }
+    }
+}
