@@ -156,9 +156,9 @@ namespace ARotor
 			this.RotorOutputData.WaveLength = RD.WaveLength;
 			this.RotorOutputData.InternalLength = RD.RotorWheel.InternalLength;
 			this.RotorOutputData.Thickness = RD.Thickness;
-			// For foil A with wave ML above 1500 mm, thickness and foil density are fixed. The
+			// For foil AL with wave ML above 1500 mm, thickness and foil density are fixed. The
 			// density feeds GetMass.
-			if (RD.RotorWheel.FoilType == FoilType.A &&
+			if (RD.RotorWheel.FoilType == FoilType.AL &&
 				RD.RotorWheel.WaveType == WaveType.ML &&
 				this.RotorDiameter > 1500)
 			{
@@ -216,11 +216,11 @@ namespace ARotor
 			SupplyOutputData.PressureDrop = RD.PD[0] * SupplyOutputData.Velocity * SupplyOutputData.Velocity + RD.PD[1] * SupplyOutputData.Velocity + RD.PD[2];
 			ExhaustOutputData.PressureDrop = RD.PD[0] * ExhaustOutputData.Velocity * ExhaustOutputData.Velocity + RD.PD[1] * ExhaustOutputData.Velocity + RD.PD[2];
 
-			// Override for 1100 mm, foil A, wave L, normal depth: a linear fit replaces the
+			// Override for 1100 mm, foil AL, wave L, normal depth: a linear fit replaces the
 			// polynomial. Below about 0.17 m/s it gives a negative drop.
-			if (RotorDiameter == 1100 && RD.RotorWheel.FoilType == FoilType.A && RD.RotorWheel.WaveType == WaveType.L)
+			if (RotorDiameter == 1100 && RD.RotorWheel.FoilType == FoilType.AL && RD.RotorWheel.WaveType == WaveType.L)
 			{
-				if (RD.RotorWheel.WheelDepth == WheelDepth.NORMAL)
+				if (RD.RotorWheel.WheelDepth == WheelDepth.Wheel90)
 				{
 					SupplyOutputData.PressureDrop = 68.16710 * SupplyOutputData.Velocity - 11.81882;
 					ExhaustOutputData.PressureDrop = 68.16710 * ExhaustOutputData.Velocity - 11.81882;
@@ -319,12 +319,12 @@ namespace ARotor
 
             // Without housing, oacf stays 1 and eatr stays 0, so no leakage affects the flows.
             // Both variants are still reported below.
-            if (this.HousingData.HasHousing && this.HousingData.PurgeType == PurgeType.NONE)
+            if (this.HousingData.HasHousing && this.HousingData.PurgeType == PurgeType.NoPurge)
 			{
 				oacf = oacfBP;
 				eatr = eatrNoPurge;
 			}
-            else if (this.HousingData.HasHousing && this.HousingData.PurgeType != PurgeType.NONE)
+            else if (this.HousingData.HasHousing && this.HousingData.PurgeType != PurgeType.NoPurge)
 			{
 				oacf = oacfWithP;
 				eatr = eatrPurge;
@@ -408,9 +408,9 @@ namespace ARotor
 			
 			
 
-            // In summer mode foil A transfers no moisture, so both humidity efficiencies are
+            // In summer mode foil AL transfers no moisture, so both humidity efficiencies are
             // forced to zero. This runs after the caps.
-            if (SupplyOutdoorData.Temperature > ExhaustIndoorData.Temperature && RotorWheel.FoilType == FoilType.A)
+            if (SupplyOutdoorData.Temperature > ExhaustIndoorData.Temperature && RotorWheel.FoilType == FoilType.AL)
 			{
 				SupplyOutputData.HumidityEfficiency = 0;
 				ExhaustOutputData.HumidityEfficiency = 0;
@@ -486,7 +486,7 @@ namespace ARotor
 			#region Cooling capacity
 
 			double AbsoluteHumidityFresh = 0.003894585480567221;
-			double AbsoluteHumidityDifference = (RotorWheel.FoilType == FoilType.A ? 0.004440979841172444 : 0.010070132516343346) - AbsoluteHumidityFresh;
+			double AbsoluteHumidityDifference = (RotorWheel.FoilType == FoilType.AL ? 0.004440979841172444 : 0.010070132516343346) - AbsoluteHumidityFresh;
 			// Mean value is supply temperature efficiency scaled by (1 + supply/extract flow)/2.
 			// With equal flows it equals the efficiency.
 			double HumidityEfficiencyMeanValue = SupplyOutputData.TemperatureEfficiency * (1 + SupplyIndoorData.VolumeFlowrateStandard / ExhaustIndoorData.VolumeFlowrateStandard) * 0.5;
@@ -690,7 +690,7 @@ namespace ARotor
 							break;
 					}
 
-					if (this.HousingData.PurgeType != PurgeType.NONE)
+					if (this.HousingData.PurgeType != PurgeType.NoPurge)
 					{
 						purgePrice = RotorDB.Purge_price[k];
 					}
@@ -729,7 +729,7 @@ namespace ARotor
 							break;
 					}
 
-					if (this.HousingData.PurgeType != PurgeType.NONE)
+					if (this.HousingData.PurgeType != PurgeType.NoPurge)
 					{
 						purgePrice = (1 - 0.01 * km) * RotorDB.Purge_price[k] + 0.01 * km * RotorDB.Purge_price[k + 1];
 					}
@@ -777,7 +777,7 @@ namespace ARotor
 		internal string GetNomenclature()
 		{
 			var nomenclature = new StringBuilder();
-			// Code without housing looks like "RR-A-1000-L-O-N" and stops there. With housing it
+			// Code without housing looks like "RR-AL-1000-L-O-N" and stops there. With housing it
 			// goes on, for example "…-O-S(1100x1100x290)-PN-A1-ST".
 			nomenclature.Append("RR").Append(NOMENCLATURE_SEPARATOR);
 			nomenclature.Append(RotorWheel.FoilType.ToString()).Append(NOMENCLATURE_SEPARATOR);
@@ -795,7 +795,7 @@ namespace ARotor
 			nomenclature.Append(HousingData.CasingHeight.ToString()).Append("x");
 			nomenclature.Append(HousingData.CasingDepth.ToString()).Append(")").Append(NOMENCLATURE_SEPARATOR);
 
-            if (HousingData.PurgeType == PurgeType.NONE)
+            if (HousingData.PurgeType == PurgeType.NoPurge)
 			{
 				nomenclature.Append("PN");
 				// The inspection side digit (1 for side 0, 2 otherwise) is added only for RHP use
@@ -807,11 +807,11 @@ namespace ARotor
 			else
 				nomenclature.Append("P2").Append(NOMENCLATURE_SEPARATOR);
 
-			// NONE purge shares the letter of RightFront in both housing types. Other housing
+			// NoPurge shares the letter of RightFront in both housing types. Other housing
 			// types add no letter.
 			if (HousingData.HousingType == HousingType.Horizontal) // HP2, pag. 12
 			{
-				if(HousingData.PurgeType == PurgeType.RightFront || HousingData.PurgeType == PurgeType.NONE)
+				if(HousingData.PurgeType == PurgeType.RightFront || HousingData.PurgeType == PurgeType.NoPurge)
 					nomenclature.Append("A");
 				else if (HousingData.PurgeType == PurgeType.LeftFront)
 					nomenclature.Append("B");
@@ -822,7 +822,7 @@ namespace ARotor
 			}
 			else if (HousingData.HousingType == HousingType.Vertical) // VH2, pag. 9
 			{
-                if (HousingData.PurgeType == PurgeType.RightFront || HousingData.PurgeType == PurgeType.NONE)
+                if (HousingData.PurgeType == PurgeType.RightFront || HousingData.PurgeType == PurgeType.NoPurge)
 					nomenclature.Append("E");
                 else if (HousingData.PurgeType == PurgeType.LeftFront)
 					nomenclature.Append("F");
@@ -833,7 +833,7 @@ namespace ARotor
 			}
 
 			// Drive positions other than these two add neither a digit nor a separator.
-			if(HousingData.DrivePosition == DrivePosition.BottomRight)
+			if(HousingData.DrivePosition == DrivePosition.BottomLeft)
 				nomenclature.Append("1").Append(NOMENCLATURE_SEPARATOR);
 			else if(HousingData.DrivePosition == DrivePosition.TopLeft)
 				nomenclature.Append("2").Append(NOMENCLATURE_SEPARATOR);

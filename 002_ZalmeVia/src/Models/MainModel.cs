@@ -973,7 +973,7 @@ namespace ZalmeVia.Models
 				tableRow.Cells.Add(new TableCell(new Paragraph(new Run("[%]"))));
 				tableRow.Cells.Add(new TableCell(new Paragraph(new Run(RotorOutputData[0].EATR.ToString("0.00")))));
 
-				if (HousingData[0].PurgeType != PurgeType.None)
+				if (HousingData[0].PurgeType != PurgeType.NoPurge)
 				{
 					tableOne.RowGroups[0].Rows.Add(new TableRow());
 					tableRow = tableOne.RowGroups[0].Rows[tableOne.RowGroups[0].Rows.Count - 1];
@@ -1115,36 +1115,35 @@ namespace ZalmeVia.Models
 
 				InlineUIContainer sheme = new();
 				string fileSheme = "";
-				// The scheme file depends on housing type (Short or other) and purge type. With no
-				// purge, only the housing type matters. With a purge type outside B1–B4 the path
-				// stays empty and loading it fails.
-				if (HousingData[0].PurgeType == PurgeType.None)
+				// The scheme file depends on housing type (Horizontal or Vertical) and purge type.
+				// With no purge, only the housing type matters.
+				if (HousingData[0].PurgeType == PurgeType.NoPurge)
 				{
-					if (HousingData[0].HousingType == HousingType.Short)
+					if (HousingData[0].HousingType == HousingType.Horizontal)
 						fileSheme = "EvveVio;component/Resources/Schemos/PN-A1.xaml";
 					else
 						fileSheme = "EvveVio;component/Resources/Schemos/PN-E1.xaml";
 				}
-				else if (HousingData[0].HousingType == HousingType.Short)
+				else if (HousingData[0].HousingType == HousingType.Horizontal)
 				{
-					if (HousingData[0].PurgeType == PurgeType.B1)
+					if (HousingData[0].PurgeType == PurgeType.RightFront)
 						fileSheme = "EvveVio;component/Resources/Schemos/A1.xaml";
-					else if (HousingData[0].PurgeType == PurgeType.B2)
+					else if (HousingData[0].PurgeType == PurgeType.LeftFront)
 						fileSheme = "EvveVio;component/Resources/Schemos/B1.xaml";
-					else if (HousingData[0].PurgeType == PurgeType.B3)
+					else if (HousingData[0].PurgeType == PurgeType.RightOpposite)
 						fileSheme = "EvveVio;component/Resources/Schemos/C1.xaml";
-					else if (HousingData[0].PurgeType == PurgeType.B4)
+					else if (HousingData[0].PurgeType == PurgeType.LeftOpposite)
 						fileSheme = "EvveVio;component/Resources/Schemos/D1.xaml";
 				}
 				else
 				{
-					if (HousingData[0].PurgeType == PurgeType.B1)
+					if (HousingData[0].PurgeType == PurgeType.RightFront)
 						fileSheme = "EvveVio;component/Resources/Schemos/E1.xaml";
-					else if (HousingData[0].PurgeType == PurgeType.B2)
+					else if (HousingData[0].PurgeType == PurgeType.LeftFront)
 						fileSheme = "EvveVio;component/Resources/Schemos/F1.xaml";
-					else if (HousingData[0].PurgeType == PurgeType.B3)
+					else if (HousingData[0].PurgeType == PurgeType.RightOpposite)
 						fileSheme = "EvveVio;component/Resources/Schemos/G1.xaml";
-					else if (HousingData[0].PurgeType == PurgeType.B4)
+					else if (HousingData[0].PurgeType == PurgeType.LeftOpposite)
 						fileSheme = "EvveVio;component/Resources/Schemos/H1.xaml";
 				}
 				Viewbox viewBox2 = (Viewbox)XamlReader.Load(new XmlTextReader(Application.GetResourceStream(new Uri(fileSheme, UriKind.Relative)).Stream));
