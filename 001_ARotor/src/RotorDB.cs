@@ -123,7 +123,7 @@ namespace ARotor
                 TEMP_EFF_CORRECTION1 = new[] { -5.0, -5.0, 10.0 },
                 TEMP_EFF_CORRECTION2 = new[] { 5.0, 10.0, -15.0 },
                 // humidity efficiency in % from the moisture difference in g/kg
-                HUM_EFF = foil == FoilType.AZ ? new[] { 0.0, 0.0, 0.5, 70.0, 0.0 } : new[] { 0.01, -0.4, 6.0, -5.0, 0.0 },
+                HUM_EFF = foil == FoilType.AZ ? new[] { 0.0, 0.0, 1.5, 68.0, 0.0 } : new[] { 0.01, -0.4, 6.0, -5.0, 0.0 },
                 HUM_EFF_CORRECTION_SPEED = new[] { 0.0, -3.0, 3.0 },
                 // pressure drop in Pa from the face velocity: about 40 at 1 m/s and 150 at 3 m/s
                 PD = new[] { 4.0 * pdScale, 37.0 * pdScale, 0.0 },
