@@ -10,9 +10,9 @@ namespace ZalmeVia.Models
     /// </summary>
     public class BackgroundCoRoutine : IResult
     {
-        private readonly Action action;
+        private readonly System.Action action;
         public event EventHandler<ResultCompletionEventArgs> Completed = delegate { };
-        public BackgroundCoRoutine(Action action)
+        public BackgroundCoRoutine(System.Action action)
         {
             this.action = action;
         }
