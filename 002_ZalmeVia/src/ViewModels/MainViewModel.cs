@@ -78,10 +78,9 @@ namespace ZalmeVia.ViewModels
             }
             else
             {
-                // Relative path, so it resolves against the working directory, while OnClose
-                // writes under the application base directory; these match only when the two
-                // directories are the same.
-                NuskaitomFaila("last.rot2");
+                // Read from the application base directory, where OnClose writes it, whatever
+                // the working directory.
+                NuskaitomFaila(AppDomain.CurrentDomain.BaseDirectory + "last.rot2");
             }
         }
 
