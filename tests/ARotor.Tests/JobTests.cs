@@ -83,7 +83,7 @@ namespace ARotor.Tests
 
         internal static Calculation Direct(double outdoorT, double outdoorRh, double indoorT, double indoorRh, WheelDepth depth,
             FoilType foil = FoilType.AL, WaveType wave = WaveType.L, double supplyFlow = 1500, double extractFlow = 1500,
-            double diameter = 800, HousingData housing = default(HousingData))
+            double diameter = 800, HousingData housing = default(HousingData), string priceCode = "PRICE_CODE_PLACEHOLDER")
         {
             return new Calculation(
                 new AirStateData { Temperature = outdoorT, RelHumidity = outdoorRh, AtmPressure = 101325 },
@@ -93,7 +93,7 @@ namespace ARotor.Tests
                 new WaveFoil { FoilType = foil, WaveType = wave, WheelDepth = depth },
                 housing,
                 0,
-                new PricePassword { PriceCode = "PRICE_CODE_PLACEHOLDER", PriceCoefficient = 1 },
+                new PricePassword { PriceCode = priceCode, PriceCoefficient = 1 },
                 0,
                 false,
                 0);

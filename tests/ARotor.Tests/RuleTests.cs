@@ -34,15 +34,8 @@ namespace ARotor.Tests
 
         private static Calculation WithHousing(double diameter, DriveType drive, PurgeType purge, string priceCode = "25xWK1")
         {
-            return new Calculation(
-                new AirStateData { Temperature = -15, RelHumidity = 95, AtmPressure = 101325 },
-                new AirStateData { VolumeFlowrateStandard = 3000, AtmPressure = 101325 },
-                new AirStateData { Temperature = 20, RelHumidity = 40, VolumeFlowrateStandard = 3000, AtmPressure = 101325 },
-                diameter,
-                new WaveFoil { FoilType = FoilType.AL, WaveType = WaveType.L },
-                new HousingData { HasHousing = true, DriveType = drive, PurgeType = purge },
-                0,
-                new PricePassword { PriceCode = priceCode, PriceCoefficient = 1 });
+            return JobTests.Direct(-15, 95, 20, 40, WheelDepth.Wheel90, supplyFlow: 3000, extractFlow: 3000, diameter: diameter,
+                housing: new HousingData { HasHousing = true, DriveType = drive, PurgeType = purge }, priceCode: priceCode);
         }
 
         #region Input parsing
