@@ -471,6 +471,7 @@ namespace ZalmeVia.Models
 				certification = new();   // Resetting if nonsertificated rotor
 
 			// Add certification element
+			certification = new();
 			tableRow.Cells.Add(new TableCell(new Paragraph(certification)));
 			tableRow.Cells[3].ColumnSpan = 2;
 			tableRow.Cells[3].RowSpan = 5;
