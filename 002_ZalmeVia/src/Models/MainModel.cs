@@ -342,7 +342,7 @@ namespace ZalmeVia.Models
 			// Null string init
 			string buffer = new string('\0', 200);
 
-			int outValue = 0; // return value
+			int outValue = ExportInterface.CalcRotor(strVDATFile, ref buffer); // return value
 
 			if (outValue != 0) return new string[1] { outValue.ToString() };
 
