@@ -1213,14 +1213,16 @@ namespace ZalmeVia.Models
 			}
 
 			string fileFoil = "";
-			// Only AL and AZ have a profile drawing. Any other foil leaves the path empty and
-			// loading it fails.
+			// Only AL and AZ have a profile drawing: AH takes AL's, and AZM takes AZ's with its
+			// fixed thickness label below.
 			switch (RotorWheel[0].FoilType)
 			{
+				case FoilType.AH:
 				case FoilType.AL:
 					fileFoil = "EvveVio;component/Resources/Schemos/FoilType/repAL.xaml";
 					break;
 				case FoilType.AZ:
+				case FoilType.AZM:
 					fileFoil = "EvveVio;component/Resources/Schemos/FoilType/repAZ.xaml";
 					break;
 			}
