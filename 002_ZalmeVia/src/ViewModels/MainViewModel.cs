@@ -36,6 +36,9 @@ namespace ZalmeVia.ViewModels
         private bool settingsFlyout;
         private bool historyFlyout;
         private string appHistory = Properties.Resources.ChangeLog;
+        // The session file lives in the user's own folder, since the program's folder may be
+        // read-only.
+        private static readonly string lastProject = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "EvveVio", "last.rot2");
 
         public UsageDataViewModel UsageDataView { get; private set; }
         public RotorParametersViewModel RotorParametersView { get; private set; }
@@ -78,16 +81,16 @@ namespace ZalmeVia.ViewModels
             }
             else
             {
-                // Read from the application base directory, where OnClose writes it, whatever
-                // the working directory.
-                NuskaitomFaila(AppDomain.CurrentDomain.BaseDirectory + "last.rot2");
+                // Read from where OnClose writes it, whatever the working directory.
+                NuskaitomFaila(lastProject);
             }
         }
 
         public void OnClose(CancelEventArgs e)
         {
-            // save to Evvevio directory as "last.rot2"
-            IssaugomFaila(AppDomain.CurrentDomain.BaseDirectory + "last.rot2");
+            // save to the user's EvveVio folder as "last.rot2"
+            Directory.CreateDirectory(Path.GetDirectoryName(lastProject));
+            IssaugomFaila(lastProject);
         }
 
         public void ShowResults()
