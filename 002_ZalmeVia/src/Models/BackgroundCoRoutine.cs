@@ -6,7 +6,7 @@ namespace ZalmeVia.Models
 {
     /// <summary>
     /// Runs the action on a BackgroundWorker and raises Completed when the worker finishes, on the
-    /// thread the worker uses to report completion.
+    /// thread the worker uses to report completion, with any exception of the action as its Error.
     /// </summary>
     public class BackgroundCoRoutine : IResult
     {
@@ -22,7 +22,7 @@ namespace ZalmeVia.Models
             using (BackgroundWorker worker = new BackgroundWorker())
             {
                 worker.DoWork += (s, e) => action();
-                worker.RunWorkerCompleted += (s, e) => Completed(this, new ResultCompletionEventArgs());
+                worker.RunWorkerCompleted += (s, e) => Completed(this, new ResultCompletionEventArgs { Error = e.Error });
                 worker.RunWorkerAsync();
             }
         }
