@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Packaging;
+using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Security.Cryptography;
 using System.Text;
@@ -1329,7 +1330,7 @@ namespace ZalmeVia.Models
 				}
 				var contentData = new byte[length];
 				for (int i = 0; i < doc1.PageCount; ++i)
-					Buffer.BlockCopy(contentList[i], 0, contentData, 0, contentList[i].Length);
+					Buffer.BlockCopy(contentList[i], 0, contentData, contentList.Take(i).Sum(c => c.Length), contentList[i].Length);
 				// The MD5 digest is 16 bytes, so the Base64 key written below is always 24
 				// characters long. It depends only on page content bytes, not on metadata.
 				using (MD5 md5 = MD5.Create()) { contentData = md5.ComputeHash(contentData); }
