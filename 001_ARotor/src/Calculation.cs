@@ -737,12 +737,13 @@ namespace ARotor
             }
 
 			// Wheel price uses the same exact / interpolate / polynomial order as GetWheelPrices,
-			// with the same ascending-key rule.
+			// with the same ascending-key rule; a diameter with no key above it also takes the
+			// polynomial.
 			if (RD.WheelPrices.ContainsKey(RotorDiameter))
 			{
 				rotorPrice = RD.WheelPrices[RotorDiameter];
 			}
-            else if (RD.WheelPrices.Where(d => d.Key < RotorDiameter).Count() > 0)
+            else if (RD.WheelPrices.Where(d => d.Key < RotorDiameter).Count() > 0 && RD.WheelPrices.Where(d => d.Key > RotorDiameter).Count() > 0)
 			{
 				var d1 = RD.WheelPrices.Where(d => d.Key < RotorDiameter).Last().Key;
 				var d2 = RD.WheelPrices.Where(d => d.Key > RotorDiameter).First().Key;
