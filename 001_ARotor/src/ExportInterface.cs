@@ -54,20 +54,20 @@ namespace ARotor
 
             // The flow rates are parsed as integers, so a decimal value such as "1500.5" fails to
             // parse and becomes 0. That value is then rejected by the minimum-flow check.
-            int.TryParse(inputParamsStr[5], out int SupFlowRate8624);
-            double.TryParse(inputParamsStr[6], out double SupTemperature8624);
-            double.TryParse(inputParamsStr[7], out double SupRelHumidity8624);
-            int.TryParse(inputParamsStr[8], out int ExhFlowRate8624);
-            double.TryParse(inputParamsStr[9], out double ExhTemperature8624);
-            double.TryParse(inputParamsStr[10], out double ExhRelHumidity8624);
+            int.TryParse(inputParamsStr[5], out int SupFlowRate);
+            double.TryParse(inputParamsStr[6], out double SupTemperature);
+            double.TryParse(inputParamsStr[7], out double SupRelHumidity);
+            int.TryParse(inputParamsStr[8], out int ExhFlowRate);
+            double.TryParse(inputParamsStr[9], out double ExhTemperature);
+            double.TryParse(inputParamsStr[10], out double ExhRelHumidity);
 
             string PurgeTypeStr = inputParamsStr[11];
             string DriveTypeStr = inputParamsStr[12];
 
             int.TryParse(inputParamsStr[13], out int HasHousing);
 
-            int.TryParse(inputParamsStr[14], out int YearOfProduct);
-            int.TryParse(inputParamsStr[15], out int WheelType);
+            int.TryParse(inputParamsStr[14], out int AtmosphericPressure);
+            int.TryParse(inputParamsStr[15], out int Dp2211);
 
             // Fields 16 to 19 are optional. They default to 0, which means "not enforced" for the
             // casing sizes and "not coated" for IsCoated.
@@ -390,36 +390,36 @@ namespace ARotor
             if (Diameter > 3000)
                 ErrorCode = 3;
             // Integer
-            if (SupFlowRate8624 < 400)
+            if (SupFlowRate < 400)
                 ErrorCode = 5;
-            if (SupFlowRate8624 > 63000)
+            if (SupFlowRate > 63000)
                 ErrorCode = 6;
             // Integer
-            if (ExhFlowRate8624 < 400)
+            if (ExhFlowRate < 400)
                 ErrorCode = 7;
-            if (ExhFlowRate8624 > 63000)
+            if (ExhFlowRate > 63000)
                 ErrorCode = 8;
             // Double
-            if (SupTemperature8624 < -40.0)
+            if (SupTemperature < -40.0)
                 ErrorCode = 9;
-            if (SupTemperature8624 > 50.0)
+            if (SupTemperature > 50.0)
                 ErrorCode = 10;
-            if (ExhTemperature8624 < -40.0)
+            if (ExhTemperature < -40.0)
                 ErrorCode = 11;
-            if (ExhTemperature8624 > 40.0)
+            if (ExhTemperature > 40.0)
                 ErrorCode = 12;
-            if (SupRelHumidity8624 < 0.0)
+            if (SupRelHumidity < 0.0)
                 ErrorCode = 13;
-            if (SupRelHumidity8624 > 100.0)
+            if (SupRelHumidity > 100.0)
                 ErrorCode = 14;
-            if (ExhRelHumidity8624 < 0.0)
+            if (ExhRelHumidity < 0.0)
                 ErrorCode = 15;
-            if (ExhRelHumidity8624 > 100.0)
+            if (ExhRelHumidity > 100.0)
                 ErrorCode = 16;
             // Integer
-            if (YearOfProduct < 90000)
+            if (AtmosphericPressure < 90000)
                 ErrorCode = 17;
-            if (YearOfProduct > 102000)
+            if (AtmosphericPressure > 102000)
                 ErrorCode = 18;
 
             if (ErrorCode != 0)
@@ -445,27 +445,26 @@ namespace ARotor
                 return ErrorCode;
             }
 
-            AirStateData supAirStateData = new AirStateData
+            AirStateData freshAirStateData = new AirStateData
             {
-                Temperature = SupTemperature8624,
-                RelHumidity = SupRelHumidity8624,
-                AtmPressure = YearOfProduct
+                Temperature = SupTemperature,
+                RelHumidity = SupRelHumidity,
+                AtmPressure = AtmosphericPressure
             };
-            // The exhaust state receives the supply flow rate and no temperature or humidity. The
-            // measured exhaust temperature, humidity and flow go into supAirStateData2. Keep this
-            // argument mapping unchanged unless the Calculation constructor's expectations are
-            // known.
-            AirStateData exhAirStateData = new AirStateData
+            // The supply state gets only the supply flow rate; its temperature and humidity are
+            // results of the calculation. The measured exhaust temperature, humidity and flow go
+            // into extractAirStateData, in the fresh, supply, extract order of Calculation.
+            AirStateData supplyAirStateData = new AirStateData
             {
-                VolumeFlowrateStandard = SupFlowRate8624,
-                AtmPressure = YearOfProduct
+                VolumeFlowrateStandard = SupFlowRate,
+                AtmPressure = AtmosphericPressure
             };
-            AirStateData supAirStateData2 = new AirStateData
+            AirStateData extractAirStateData = new AirStateData
             {
-                Temperature = ExhTemperature8624,
-                RelHumidity = ExhRelHumidity8624,
-                VolumeFlowrateStandard = ExhFlowRate8624,
-                AtmPressure = YearOfProduct
+                Temperature = ExhTemperature,
+                RelHumidity = ExhRelHumidity,
+                VolumeFlowrateStandard = ExhFlowRate,
+                AtmPressure = AtmosphericPressure
             };
 
             PricePassword pricePassword = new PricePassword()
@@ -479,7 +478,7 @@ namespace ARotor
 
             // StringPerHour and RestBetter are always 0 and false here, and the last argument is
             // always 0.
-            var Calc = new Calculation(supAirStateData, exhAirStateData, supAirStateData2, Diameter, waveFoil, housingData, WheelType, pricePassword, StringPerHour, RestBetter, 0);
+            var Calc = new Calculation(freshAirStateData, supplyAirStateData, extractAirStateData, Diameter, waveFoil, housingData, Dp2211, pricePassword, StringPerHour, RestBetter, 0);
 
             StringBuilder SB = new StringBuilder();
 
@@ -530,25 +529,25 @@ namespace ARotor
             // Supply SupplyOutdoorData DBT C
             SB.Append(Calc.SupplyOutdoorData.Temperature).Append(";");
 
-            // Exhaust MixedIndoorData DBT C
+            // Exhaust ExhaustIndoorData DBT C
             SB.Append(Calc.ExhaustIndoorData.Temperature).Append(";");
 
             // Supply SupplyOutdoorData RH
             SB.Append(Calc.SupplyOutdoorData.RelHumidity).Append(";");
 
-            // Exhaust MixedIndoorData RH
+            // Exhaust ExhaustIndoorData RH
             SB.Append(Calc.ExhaustIndoorData.RelHumidity).Append(";");
 
             // Supply SupplyOutdoorData W
             SB.Append(1000 * Calc.SupplyOutdoorData.HumRatio).Append(";");
 
-            // Exhaust MixedIndoorData W
+            // Exhaust ExhaustIndoorData W
             SB.Append(1000 * Calc.ExhaustIndoorData.HumRatio).Append(";");
 
             // Supply SupplyOutdoorData Enthalpy
             SB.Append(0.001 * Calc.SupplyOutdoorData.Enthalpy).Append(";");
 
-            // Exhaust MixedIndoorData Enthalpy
+            // Exhaust ExhaustIndoorData Enthalpy
             SB.Append(0.001 * Calc.ExhaustIndoorData.Enthalpy).Append(";");
 
             // Supply Tout DBT C
