@@ -343,7 +343,7 @@ namespace ARotor
                     housingData.CasingDepth = EnforcedCasingDepth;
 
                 // Only an exact value of 1 counts as coated.
-                housingData.IsCoated = IsCoated == 1 ? true : false;
+                housingData.IsCoated = IsCoated == 1;
 
                 // Check whether Diameter comply with Drive type
                 switch (housingData.DriveType)
@@ -473,12 +473,9 @@ namespace ARotor
                 PriceCoefficient = PriceCoefficient
             };
 
-            int StringPerHour = 0;
-            bool RestBetter = false;
-
-            // StringPerHour and RestBetter are always 0 and false here, and the last argument is
-            // always 0.
-            var Calc = new Calculation(freshAirStateData, supplyAirStateData, extractAirStateData, Diameter, waveFoil, housingData, Dp2211, pricePassword, StringPerHour, RestBetter, 0);
+            // The efficiency correction, RHP use and inspection side are always 0, false and 0
+            // here.
+            var Calc = new Calculation(freshAirStateData, supplyAirStateData, extractAirStateData, Diameter, waveFoil, housingData, Dp2211, pricePassword, 0, false, 0);
 
             StringBuilder SB = new StringBuilder();
 
@@ -494,7 +491,7 @@ namespace ARotor
             SB.Append(1.2).Append(";");
 
             // Atmospheric Pressure Pa
-            SB.Append(Calc.SupplyIndoorData.AtmPressure).Append(";"); ;
+            SB.Append(Calc.SupplyIndoorData.AtmPressure).Append(";");
 
             // Rotating Speed RPM
             SB.Append(Calc.RotorOutputData.RotatingSpeed).Append(";");
@@ -594,7 +591,7 @@ namespace ARotor
             SB.Append(0.001 * Calc.DriveInfo.Power).Append(";");
             SB.Append(Calc.RotorOutputData.Mass).Append(";");
             SB.Append(0.001 * Calc.SupplyOutputData.TotalCapacity).Append(";");
-            SB.Append(0.001 * Calc.SupplyOutputData.SensibleCapacity).Append(";"); ;
+            SB.Append(0.001 * Calc.SupplyOutputData.SensibleCapacity).Append(";");
             SB.Append(Calc.SupplyOutdoorData.VolumeFlowrateActual).Append(";");
             SB.Append(Calc.ExhaustIndoorData.VolumeFlowrateActual).Append(";");
             SB.Append(Calc.SupplyIndoorData.VolumeFlowrateActual).Append(";");
