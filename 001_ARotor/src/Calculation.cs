@@ -60,7 +60,7 @@ namespace ARotor
 					else if (RotorDiameter < 2200)
                         this.HousingData.CasingDepth = 310;
 					else
-                        this.HousingData.CasingDepth = (330);
+                        this.HousingData.CasingDepth = 330;
 				}
 			}
 
@@ -188,21 +188,21 @@ namespace ARotor
 
 			diameterReductionV = RotorDiameter - diameterAdjustmentV;
 
-			double i;
-			// Hub diameter in mm by rotor size. GetMass uses the same bands as rotorDepth, so
-			// change both together.
+			double hubDiameter;
+			// Hub diameter in mm by rotor size. GetMass uses the same bands for its hub diameter,
+			// so change both together.
 			switch (RotorDiameter)
 			{
-				case var d when d < 600: i = 50; break;
-				case var d when d < 1200: i = 90; break;
-				case var d when d < 1700: i = 170; break;
-				default: i = 230; break;
+				case var d when d < 600: hubDiameter = 50; break;
+				case var d when d < 1200: hubDiameter = 90; break;
+				case var d when d < 1700: hubDiameter = 170; break;
+				default: hubDiameter = 230; break;
 			}
 
-			// Passage area is 0.125·π·(D² − i²), half of the annulus between the reduced outer
+			// Passage area is 0.125·π·(D² − hub²), half of the annulus between the reduced outer
 			// diameter and the hub, with mm turned into m. For D = 1000: 994 mm and 90 mm give
 			// 0.125·π·(0.98804 − 0.0081) ≈ 0.385 m², so 5000 m³/h gives about 3.6 m/s.
-			surfaceAreaV = 0.125 * Math.PI * (Math.Pow(0.001 * diameterReductionV, 2.0) - Math.Pow(0.001 * i, 2.0));
+			surfaceAreaV = 0.125 * Math.PI * (Math.Pow(0.001 * diameterReductionV, 2.0) - Math.Pow(0.001 * hubDiameter, 2.0));
 
 			// Suslėgti iš m^3/h į m/s
 			// from m^3/h to m/s
@@ -489,7 +489,7 @@ namespace ARotor
 			double AbsoluteHumidityDifference = (RotorWheel.FoilType == FoilType.AL ? 0.004440979841172444 : 0.010070132516343346) - AbsoluteHumidityFresh;
 			// Mean value is supply temperature efficiency scaled by (1 + supply/extract flow)/2.
 			// With equal flows it equals the efficiency.
-			double HumidityEfficiencyMeanValue = SupplyOutputData.TemperatureEfficiency * (1 + SupplyIndoorData.VolumeFlowrateStandard / ExhaustIndoorData.VolumeFlowrateStandard) * 0.5;
+			double TemperatureEfficiencyMeanValue = SupplyOutputData.TemperatureEfficiency * (1 + SupplyIndoorData.VolumeFlowrateStandard / ExhaustIndoorData.VolumeFlowrateStandard) * 0.5;
 			double TotalPressure = SupplyOutputData.PressureDrop * 2;
 			// Electrical power is the fan share for twice the supply drop at a fixed 0.6
 			// efficiency, plus the drive power.
@@ -504,7 +504,7 @@ namespace ARotor
 
 			// Reference temperatures: 5 °C in, and 5 + 0.2·mean out. For example, a mean of 75
 			// gives 20 °C.
-			double ReductionTemp = 0.2 * HumidityEfficiencyMeanValue + BaseTemperature;
+			double ReductionTemp = 0.2 * TemperatureEfficiencyMeanValue + BaseTemperature;
 			double ReductionHum = AbsoluteHumidityFresh + AbsoluteHumidityDifference * Math.Abs(ECorrection) * 0.01;
 			// Reference humidity is capped at saturation (100 % RH) at the reduced temperature.
 			ReductionHum = Math.Min(ReductionHum, CoolProp.HAPropsSI("W", "T", KelvinStart + ReductionTemp, "R", 1.0, "P", SupplyIndoorData.AtmPressure));
@@ -518,9 +518,7 @@ namespace ARotor
 			double CoolingEfficiency = ReductionCapacity / Pel;
 			// Result is mean·(1 − 1/COP). For example, a mean of 78 with COP 20 gives 74.1, which
 			// falls in class H1.
-			double Temperature_new = HumidityEfficiencyMeanValue * (1 - 1 / CoolingEfficiency);
-
-			RotorOutputData.EN13053Efficiency = Temperature_new;
+			RotorOutputData.EN13053Efficiency = TemperatureEfficiencyMeanValue * (1 - 1 / CoolingEfficiency);
 
 			// Thresholds are checked from high to low. Values below 60, including NaN, give H6.
 			if (RotorOutputData.EN13053Efficiency >= 74)
@@ -556,17 +554,17 @@ namespace ARotor
 		internal double GetMass()
 		{
 			var casingMass = 0.0;
-			double rotorDepth;
+			double hubDiameter;
 			switch (RotorDiameter)
 			{
-				case var d when d < 600: rotorDepth = 50; break;
-				case var d when d < 1200: rotorDepth = 90; break;
-				case var d when d < 1700: rotorDepth = 170; break;
-				default: rotorDepth = 230; break;
+				case var d when d < 600: hubDiameter = 50; break;
+				case var d when d < 1200: hubDiameter = 90; break;
+				case var d when d < 1700: hubDiameter = 170; break;
+				default: hubDiameter = 230; break;
 			}
 
 			// wheelWeight
-			var wheelWeight = 0.25 * Math.PI * (Math.Pow(0.001 * RotorDiameter, 2.0) - Math.Pow(0.001 * rotorDepth, 2.0)) * this.FoilDensity;
+			var wheelWeight = 0.25 * Math.PI * (Math.Pow(0.001 * RotorDiameter, 2.0) - Math.Pow(0.001 * hubDiameter, 2.0)) * this.FoilDensity;
 
 			double wheelDiameterReduction;
 			switch (RotorDiameter)
@@ -594,8 +592,7 @@ namespace ARotor
 			var driveMass = DriveInfo.Mass;
 			var wheelElementsMass = RD.WheelElementsWeightPolynom[0] * RotorDiameter * RotorDiameter + RD.WheelElementsWeightPolynom[1] * RotorDiameter + RD.WheelElementsWeightPolynom[2];
 
-			var weight = wheelWeight + casingMass + driveMass + wheelElementsMass;
-			return weight;
+			return wheelWeight + casingMass + driveMass + wheelElementsMass;
 		}
 
 		private double[] GetWheelPrices()
@@ -612,14 +609,13 @@ namespace ARotor
 				}
 				else if (RD.WheelPrices.Where(d => d.Key < diameter).Count() > 0)
 				{
-					var du = RD.WheelPrices.Where(d => d.Key < diameter).Last().Key;
-					var dv = RD.WheelPrices.Where(d => d.Key > diameter).First().Key;
+					var d1 = RD.WheelPrices.Where(d => d.Key < diameter).Last().Key;
+					var d2 = RD.WheelPrices.Where(d => d.Key > diameter).First().Key;
 
-					var dw = RD.WheelPrices.Where(d => d.Key < diameter).Last().Value;
-					var ec = RD.WheelPrices.Where(d => d.Key > diameter).First().Value;
+					var t1 = RD.WheelPrices.Where(d => d.Key < diameter).Last().Value;
+					var t2 = RD.WheelPrices.Where(d => d.Key > diameter).First().Value;
 
-					var dd = diameter;
-					wheelPrices[k] += (((ec - dw) / (dv - du)) * (dd - du) + dw); // interpolation
+					wheelPrices[k] += (((t2 - t1) / (d2 - d1)) * (diameter - d1) + t1); // interpolation
 				}
 				else
 				{
@@ -751,8 +747,7 @@ namespace ARotor
 				var t1 = RD.WheelPrices.Where(d => d.Key < RotorDiameter).Last().Value;
 				var t2 = RD.WheelPrices.Where(d => d.Key > RotorDiameter).First().Value;
 
-				var diameter = RotorDiameter;
-				rotorPrice = (((t2 - t1) / (d2 - d1)) * (diameter - d1) + t1); // interpolation
+				rotorPrice = (((t2 - t1) / (d2 - d1)) * (RotorDiameter - d1) + t1); // interpolation
 			}
             else
             {
