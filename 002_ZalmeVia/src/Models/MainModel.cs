@@ -112,7 +112,7 @@ namespace ZalmeVia.Models
 				AtmPressure = UsageDataViewModel.AtmPressure
 			};
 
-			var rotatingDiameter = RotorParametersViewModel.SelectedRotorDiameter;
+			var rotorDiameter = RotorParametersViewModel.SelectedRotorDiameter;
 
 			var waveFoil = new WaveFoil()
 			{
@@ -136,11 +136,11 @@ namespace ZalmeVia.Models
 
 			// The last three arguments are passed as fixed 0 / false / 0 for every selection made
 			// through this model.
-			var calculationProps = new Calculation(
+			var calculation = new Calculation(
 				wSOD,
 				wSID,
 				wEID,
-				rotatingDiameter,
+				rotorDiameter,
 				waveFoil,
 				housingData,
 				UsageDataViewModel.Dp2211,
@@ -151,19 +151,19 @@ namespace ZalmeVia.Models
 
 			// Results are copied into slot 0 (winter). The export reads this slot for every
 			// single-value row on the datasheet.
-			SupplyOutdoorData[0] = calculationProps.SupplyOutdoorData;
-			SupplyIndoorData[0] = calculationProps.SupplyIndoorData;
-			ExhaustIndoorData[0] = calculationProps.ExhaustIndoorData;
-			ExhaustOutdoorData[0] = calculationProps.ExhaustOutdoorData;
+			SupplyOutdoorData[0] = calculation.SupplyOutdoorData;
+			SupplyIndoorData[0] = calculation.SupplyIndoorData;
+			ExhaustIndoorData[0] = calculation.ExhaustIndoorData;
+			ExhaustOutdoorData[0] = calculation.ExhaustOutdoorData;
 
-			SupplyOutputData[0] = calculationProps.SupplyOutputData;
-			ExhaustOutputData[0] = calculationProps.ExhaustOutputData;
-			RotorOutputData[0] = calculationProps.RotorOutputData;
+			SupplyOutputData[0] = calculation.SupplyOutputData;
+			ExhaustOutputData[0] = calculation.ExhaustOutputData;
+			RotorOutputData[0] = calculation.RotorOutputData;
 
-			HousingData[0] = calculationProps.HousingData;
-			DriveInfo[0] = calculationProps.DriveInfo;
+			HousingData[0] = calculation.HousingData;
+			DriveInfo[0] = calculation.DriveInfo;
 
-			RotorWheel[0] = calculationProps.RotorWheel;
+			RotorWheel[0] = calculation.RotorWheel;
 
 			// Without summer, slot 1 of every array is left null. CreatePdf reads slot 1 only when
 			// its IsSummer flag is true, so the two flags must agree.
@@ -193,7 +193,7 @@ namespace ZalmeVia.Models
 
 			// Geometry is rebuilt from the same view-model values, so winter and summer always
 			// describe the same wheel and housing.
-			rotatingDiameter = RotorParametersViewModel.SelectedRotorDiameter;
+			rotorDiameter = RotorParametersViewModel.SelectedRotorDiameter;
 
 			waveFoil = new WaveFoil()
 			{
@@ -215,11 +215,11 @@ namespace ZalmeVia.Models
 				IsCoated = HousingViewModel.IsCoated
 			};
 
-			calculationProps = new Calculation(
+			calculation = new Calculation(
 				sSOD,
 				sSID,
 				sEID,
-				rotatingDiameter,
+				rotorDiameter,
 				waveFoil,
 				housingData,
 				UsageDataViewModel.Dp2211,
@@ -229,19 +229,19 @@ namespace ZalmeVia.Models
 				0);
 
 			// Summer results go to slot 1. The datasheet shows them in its right-hand column pair.
-			SupplyOutdoorData[1] = calculationProps.SupplyOutdoorData;
-			SupplyIndoorData[1] = calculationProps.SupplyIndoorData;
-			ExhaustIndoorData[1] = calculationProps.ExhaustIndoorData;
-			ExhaustOutdoorData[1] = calculationProps.ExhaustOutdoorData;
+			SupplyOutdoorData[1] = calculation.SupplyOutdoorData;
+			SupplyIndoorData[1] = calculation.SupplyIndoorData;
+			ExhaustIndoorData[1] = calculation.ExhaustIndoorData;
+			ExhaustOutdoorData[1] = calculation.ExhaustOutdoorData;
 
-			SupplyOutputData[1] = calculationProps.SupplyOutputData;
-			ExhaustOutputData[1] = calculationProps.ExhaustOutputData;
-			RotorOutputData[1] = calculationProps.RotorOutputData;
+			SupplyOutputData[1] = calculation.SupplyOutputData;
+			ExhaustOutputData[1] = calculation.ExhaustOutputData;
+			RotorOutputData[1] = calculation.RotorOutputData;
 
-			HousingData[1] = calculationProps.HousingData;
-			DriveInfo[1] = calculationProps.DriveInfo;
+			HousingData[1] = calculation.HousingData;
+			DriveInfo[1] = calculation.DriveInfo;
 
-			RotorWheel[1] = calculationProps.RotorWheel;
+			RotorWheel[1] = calculation.RotorWheel;
 		}
 
 		#endregion Constructors
@@ -372,7 +372,6 @@ namespace ZalmeVia.Models
 		/// </summary>
 		internal void CreatePdf(ProjectInfoViewModel ProjectInfoViewModel, HousingViewModel HousingViewModel, bool IsSummer, bool showPrice)
 		{
-			// Create some molecules
 			#region Create a FlowDocument
 			FlowDocument mcFlowDoc = new()
 			{
@@ -389,7 +388,7 @@ namespace ZalmeVia.Models
 				bottom: 40.0);
 			#endregion
 
-			FontFamily Aptos = new ("Calibri, Times New Roman");
+			FontFamily fontFamily = new ("Calibri, Times New Roman");
 			int fontSize = 12;
 
 			#region Define a paragraps with left alignment
@@ -398,7 +397,7 @@ namespace ZalmeVia.Models
 			Table tableOne = new()
 			{
 				Margin = new Thickness(0, 7, 0, 0),
-				FontFamily = Aptos,
+				FontFamily = fontFamily,
 				FontSize = fontSize,
 				CellSpacing = 0
 			};
@@ -417,7 +416,7 @@ namespace ZalmeVia.Models
 			tableOne.Columns[5].Width = new GridLength(88);
 			tableOne.Columns[6].Width = new GridLength(88);
 
-			tableOne.RowGroups.Add((new TableRowGroup()));
+			tableOne.RowGroups.Add(new TableRowGroup());
 			tableOne.RowGroups[0].Rows.Add(new TableRow());
 			var tableRow = tableOne.RowGroups[0].Rows[0];
 
@@ -595,10 +594,10 @@ namespace ZalmeVia.Models
 			if (SupplyOutputData[0].TemperatureEfficiency >= 67)
 			{
 				InlineUIContainer checkMark = new();
-				Viewbox viewBox1 = (Viewbox)XamlReader.Load(new XmlTextReader(Application.GetResourceStream(new Uri("EvveVio;component/Resources/Logos/checked.xaml", UriKind.Relative)).Stream));
-				viewBox1.Height = 12;
-				viewBox1.Width = 12;
-				checkMark.Child = viewBox1;
+				Viewbox checkMarkBox = (Viewbox)XamlReader.Load(new XmlTextReader(Application.GetResourceStream(new Uri("EvveVio;component/Resources/Logos/checked.xaml", UriKind.Relative)).Stream));
+				checkMarkBox.Height = 12;
+				checkMarkBox.Width = 12;
+				checkMark.Child = checkMarkBox;
 				checkMark.BaselineAlignment = BaselineAlignment.Center;
 				paragraph.Inlines.Add("   ");
 				paragraph.Inlines.Add(checkMark);
@@ -1147,9 +1146,9 @@ namespace ZalmeVia.Models
 					else if (HousingData[0].PurgeType == PurgeType.LeftOpposite)
 						fileSheme = "EvveVio;component/Resources/Schemos/H1.xaml";
 				}
-				Viewbox viewBox2 = (Viewbox)XamlReader.Load(new XmlTextReader(Application.GetResourceStream(new Uri(fileSheme, UriKind.Relative)).Stream));
-				viewBox2.Width = 150;
-				sheme.Child = viewBox2;
+				Viewbox shemeBox = (Viewbox)XamlReader.Load(new XmlTextReader(Application.GetResourceStream(new Uri(fileSheme, UriKind.Relative)).Stream));
+				shemeBox.Width = 150;
+				sheme.Child = shemeBox;
 
 				// The anchor row already has three cells (label, unit, value), so the new cell is
 				// index 3.
@@ -1173,9 +1172,9 @@ namespace ZalmeVia.Models
 				tableRow.Cells.Add(new TableCell(new Paragraph(new Run(RotorOutputData[0].Mass.ToString("0")))));
 
 				InlineUIContainer sheme = new();
-				Viewbox viewBox3 = (Viewbox)XamlReader.Load(new XmlTextReader(Application.GetResourceStream(new Uri("EvveVio;component/Resources/Schemos/N.xaml", UriKind.Relative)).Stream));
-				viewBox3.Width = 150;
-				sheme.Child = viewBox3;
+				Viewbox shemeBox = (Viewbox)XamlReader.Load(new XmlTextReader(Application.GetResourceStream(new Uri("EvveVio;component/Resources/Schemos/N.xaml", UriKind.Relative)).Stream));
+				shemeBox.Width = 150;
+				sheme.Child = shemeBox;
 
 				tableOne.RowGroups[0].Rows.Add(new TableRow());
 				tableRow = tableOne.RowGroups[0].Rows[tableOne.RowGroups[0].Rows.Count - 1];
@@ -1228,20 +1227,20 @@ namespace ZalmeVia.Models
 					break;
 			}
 			InlineUIContainer foil = new();
-			Viewbox viewBox4 = (Viewbox)XamlReader.Load(new XmlTextReader(Application.GetResourceStream(new Uri(fileFoil, UriKind.Relative)).Stream));
-			viewBox4.Width = 70;
+			Viewbox foilBox = (Viewbox)XamlReader.Load(new XmlTextReader(Application.GetResourceStream(new Uri(fileFoil, UriKind.Relative)).Stream));
+			foilBox.Width = 70;
 
 			#region Replace text in an image
-			(((viewBox4.Child as Canvas).Children[1] as TextBlock).Text) = RotorOutputData[0].WaveHeight.ToString("0.0#") + " " + repDict["mmDim"].ToString();
-			(((viewBox4.Child as Canvas).Children[2] as TextBlock).Text) = RotorOutputData[0].WaveLength.ToString("0.0#") + " " + repDict["mmDim"].ToString();
-			(((viewBox4.Child as Canvas).Children[3] as TextBlock).Text) = RotorOutputData[0].Thickness.ToString("0.00") + " " + repDict["mmDim"].ToString();
+			((foilBox.Child as Canvas).Children[1] as TextBlock).Text = RotorOutputData[0].WaveHeight.ToString("0.0#") + " " + repDict["mmDim"].ToString();
+			((foilBox.Child as Canvas).Children[2] as TextBlock).Text = RotorOutputData[0].WaveLength.ToString("0.0#") + " " + repDict["mmDim"].ToString();
+			((foilBox.Child as Canvas).Children[3] as TextBlock).Text = RotorOutputData[0].Thickness.ToString("0.00") + " " + repDict["mmDim"].ToString();
 			// AZM always shows a fixed 0.07 mm in the fourth label. Other foils repeat the
 			// computed thickness there.
 			if (RotorWheel[0].FoilType == FoilType.AZM)
-				(((viewBox4.Child as Canvas).Children[4] as TextBlock).Text) = (0.07).ToString("0.00") + " " + repDict["mmDim"].ToString();
+				((foilBox.Child as Canvas).Children[4] as TextBlock).Text = (0.07).ToString("0.00") + " " + repDict["mmDim"].ToString();
 			else
-				(((viewBox4.Child as Canvas).Children[4] as TextBlock).Text) = RotorOutputData[0].Thickness.ToString("0.00") + " " + repDict["mmDim"].ToString();
-			foil.Child = viewBox4;
+				((foilBox.Child as Canvas).Children[4] as TextBlock).Text = RotorOutputData[0].Thickness.ToString("0.00") + " " + repDict["mmDim"].ToString();
+			foil.Child = foilBox;
 			#endregion
 
 			// The same anchor row as the scheme gets one more cell, index 4, for the foil drawing,
@@ -1263,10 +1262,10 @@ namespace ZalmeVia.Models
 			mcFlowDoc.Blocks.Add(tableOne);
 
 			// The paginator adds the range and freezing warning texts on top of the table pages.
-			DocumentPaginator idp5 = new HeaderedFlowDocumentPaginator(mcFlowDoc, repDict["warningRange"].ToString(), repDict["warningFreezing"].ToString());
+			DocumentPaginator paginator = new HeaderedFlowDocumentPaginator(mcFlowDoc, repDict["warningRange"].ToString(), repDict["warningFreezing"].ToString());
 
 			// The rotor nomenclature becomes the PDF file name.
-			ExportToPdf(idp5, RotorOutputData[0].Nomenclature);
+			ExportToPdf(paginator, RotorOutputData[0].Nomenclature);
 		}
 
 		/// <summary>
@@ -1292,7 +1291,7 @@ namespace ZalmeVia.Models
 			dialog.FileName = Path.GetTempPath() + name + ".pdf";
 			int versionCount = 0;
 			while (File.Exists(dialog.FileName))
-				dialog.FileName = @Path.GetTempPath() + name + "_" + versionCount++.ToString("000") + ".pdf";
+				dialog.FileName = Path.GetTempPath() + name + "_" + versionCount++.ToString("000") + ".pdf";
 
 			// The XPS package lives only in this stream, so no intermediate file touches disk. The
 			// stream has to stay open until PdfSharp has read it during conversion, which is why
@@ -1317,19 +1316,19 @@ namespace ZalmeVia.Models
 
 			// Reopens the converted file so the metadata and security settings are applied to what
 			// was actually written.
-			using (PdfDocument doc1 = PdfReader.Open(dialog.FileName, "some text"))
+			using (PdfDocument pdfDocument = PdfReader.Open(dialog.FileName, "some text"))
 			{
 				// Collects each page's content stream as bytes. The total length sizes the buffer
 				// that is hashed.
 				List<byte[]> contentList = new();
 				int length = 0;
-				for (int i = 0; i < doc1.PageCount; ++i)
+				for (int i = 0; i < pdfDocument.PageCount; ++i)
 				{
-					contentList.Add(ContentReader.ReadContent(doc1.Pages[i]).ToContent());
+					contentList.Add(ContentReader.ReadContent(pdfDocument.Pages[i]).ToContent());
 					length += contentList[i].Length;
 				}
 				var contentData = new byte[length];
-				for (int i = 0; i < doc1.PageCount; ++i)
+				for (int i = 0; i < pdfDocument.PageCount; ++i)
 					Buffer.BlockCopy(contentList[i], 0, contentData, contentList.Take(i).Sum(c => c.Length), contentList[i].Length);
 				// The MD5 digest is 16 bytes, so the Base64 key written below is always 24
 				// characters long. It depends only on page content bytes, not on metadata.
@@ -1339,18 +1338,18 @@ namespace ZalmeVia.Models
 				// Custom info entry holding the content checksum. It is written before the
 				// Creator/Producer entries are replaced, and those replacements do not feed into
 				// the hash.
-				doc1.Info.Elements.Add(new KeyValuePair<string, PdfItem>("/EncCon", new PdfString(encKey)));
+				pdfDocument.Info.Elements.Add(new KeyValuePair<string, PdfItem>("/EncCon", new PdfString(encKey)));
 				// Remove-then-add replaces any Creator value set by the converter, since adding an
 				// existing key directly could conflict.
-				doc1.Info.Elements.Remove("/Creator");
-				doc1.Info.Elements.Add(new KeyValuePair<string, PdfItem>("/Creator", new PdfString("ARotor")));
-				doc1.Info.Elements.Remove("/Producer");
-				doc1.Info.Elements.Add(new KeyValuePair<string, PdfItem>("/Producer", new PdfString("Obrobex")));
+				pdfDocument.Info.Elements.Remove("/Creator");
+				pdfDocument.Info.Elements.Add(new KeyValuePair<string, PdfItem>("/Creator", new PdfString("ARotor")));
+				pdfDocument.Info.Elements.Remove("/Producer");
+				pdfDocument.Info.Elements.Add(new KeyValuePair<string, PdfItem>("/Producer", new PdfString("Obrobex")));
 
 				// Setting an owner password makes PdfSharp encrypt on save, so the permission
 				// flags below take effect. No user password is set, so the file opens without
 				// prompting.
-				PdfSecuritySettings securitySettings = doc1.SecuritySettings;
+				PdfSecuritySettings securitySettings = pdfDocument.SecuritySettings;
 				securitySettings.OwnerPassword = "owner";
 				securitySettings.PermitAccessibilityExtractContent = false;
 				securitySettings.PermitAnnotations = false;
@@ -1364,7 +1363,7 @@ namespace ZalmeVia.Models
 
 				// Saving over the same path replaces the converted file with the stamped and
 				// encrypted one.
-				doc1.Save(dialog.FileName);
+				pdfDocument.Save(dialog.FileName);
 			}
 			ms.Close();
 			// Opens the finished PDF with the default viewer associated with .pdf files.
