@@ -218,7 +218,7 @@ namespace ZalmeVia.ViewModels
             await Task.Factory.StartNew(() =>
                 {
                     ResultsView.MainModel.CreatePdf(ProjectInfoView, HousingView, ResultsView.IsSummer, PriceView.ShowPrice);
-                    Application.Current.Dispatcher.Invoke((() => { IsActive = true; }));
+                    Application.Current.Dispatcher.Invoke(() => { IsActive = true; });
                 }, CancellationToken.None, TaskCreationOptions.None,
                     TaskScheduler.FromCurrentSynchronizationContext());
 
@@ -300,49 +300,49 @@ namespace ZalmeVia.ViewModels
             try
             {
                 var serializer = new DataContractSerializer(typeof(RotorProjectSaver));
-                RotorProjectSaver prject;
+                RotorProjectSaver project;
                 using (Stream stream = File.OpenRead(failas))
                 {
-                    prject = (RotorProjectSaver)serializer.ReadObject(stream);
+                    project = (RotorProjectSaver)serializer.ReadObject(stream);
                 }
 
                 // The diameter list is assigned before the selected diameter so the selection
                 // refers to an entry of the restored list.
-                RotorParametersView.RotorDiameter = prject.RotorParametersViewModel.RotorDiameter;
-                RotorParametersView.SelectedRotorDiameter = prject.RotorParametersViewModel.SelectedRotorDiameter;
-                RotorParametersView.SelectedFoilIndex = prject.RotorParametersViewModel.SelectedFoilIndex;
-                RotorParametersView.SelectedWaveIndex = prject.RotorParametersViewModel.SelectedWaveIndex;
+                RotorParametersView.RotorDiameter = project.RotorParametersViewModel.RotorDiameter;
+                RotorParametersView.SelectedRotorDiameter = project.RotorParametersViewModel.SelectedRotorDiameter;
+                RotorParametersView.SelectedFoilIndex = project.RotorParametersViewModel.SelectedFoilIndex;
+                RotorParametersView.SelectedWaveIndex = project.RotorParametersViewModel.SelectedWaveIndex;
 
-                UsageDataView.AtmPressure = prject.UsageDataViewModel.AtmPressure;
-                UsageDataView.Dp2211 = prject.UsageDataViewModel.Dp2211;
-                UsageDataView.SupplyFlowWinter = prject.UsageDataViewModel.SupplyFlowWinter;
-                UsageDataView.ExtractFlowWinter = prject.UsageDataViewModel.ExtractFlowWinter;
-                UsageDataView.OutdoorTemperatureWinter = prject.UsageDataViewModel.OutdoorTemperatureWinter;
-                UsageDataView.OutdoorRelHumWinter = prject.UsageDataViewModel.OutdoorRelHumWinter;
-                UsageDataView.IndoorTemperatureWinter = prject.UsageDataViewModel.IndoorTemperatureWinter;
-                UsageDataView.IndoorRelHumWinter = prject.UsageDataViewModel.IndoorRelHumWinter;
+                UsageDataView.AtmPressure = project.UsageDataViewModel.AtmPressure;
+                UsageDataView.Dp2211 = project.UsageDataViewModel.Dp2211;
+                UsageDataView.SupplyFlowWinter = project.UsageDataViewModel.SupplyFlowWinter;
+                UsageDataView.ExtractFlowWinter = project.UsageDataViewModel.ExtractFlowWinter;
+                UsageDataView.OutdoorTemperatureWinter = project.UsageDataViewModel.OutdoorTemperatureWinter;
+                UsageDataView.OutdoorRelHumWinter = project.UsageDataViewModel.OutdoorRelHumWinter;
+                UsageDataView.IndoorTemperatureWinter = project.UsageDataViewModel.IndoorTemperatureWinter;
+                UsageDataView.IndoorRelHumWinter = project.UsageDataViewModel.IndoorRelHumWinter;
 
-                UsageDataView.SupplyFlowSummer = prject.UsageDataViewModel.SupplyFlowSummer;
-                UsageDataView.ExtractFlowSummer = prject.UsageDataViewModel.ExtractFlowSummer;
-                UsageDataView.OutdoorTemperatureSummer = prject.UsageDataViewModel.OutdoorTemperatureSummer;
-                UsageDataView.OutdoorRelHumSummer = prject.UsageDataViewModel.OutdoorRelHumSummer;
-                UsageDataView.IndoorTemperatureSummer = prject.UsageDataViewModel.IndoorTemperatureSummer;
-                UsageDataView.IndoorRelHumSummer = prject.UsageDataViewModel.IndoorRelHumSummer;
-                UsageDataView.SummerMode = prject.UsageDataViewModel.SummerMode;
+                UsageDataView.SupplyFlowSummer = project.UsageDataViewModel.SupplyFlowSummer;
+                UsageDataView.ExtractFlowSummer = project.UsageDataViewModel.ExtractFlowSummer;
+                UsageDataView.OutdoorTemperatureSummer = project.UsageDataViewModel.OutdoorTemperatureSummer;
+                UsageDataView.OutdoorRelHumSummer = project.UsageDataViewModel.OutdoorRelHumSummer;
+                UsageDataView.IndoorTemperatureSummer = project.UsageDataViewModel.IndoorTemperatureSummer;
+                UsageDataView.IndoorRelHumSummer = project.UsageDataViewModel.IndoorRelHumSummer;
+                UsageDataView.SummerMode = project.UsageDataViewModel.SummerMode;
 
-                HousingView.HasHousing = prject.HousingViewModel.HasHousing;
-                HousingView.HasPurge = prject.HousingViewModel.HasPurge;
-                HousingView.PurgeType = prject.HousingViewModel.PurgeType;
-                HousingView.HousingVertical = prject.HousingViewModel.HousingVertical;
-                HousingView.DrivePosition = prject.HousingViewModel.DrivePosition;
-                HousingView.SelectedCasingIndex = prject.HousingViewModel.SelectedCasingIndex;
-                HousingView.CustomDimensions = prject.HousingViewModel.CustomDimensions;
-                HousingView.CasingDepth = prject.HousingViewModel.CasingDepth;
-                HousingView.CasingHeight = prject.HousingViewModel.CasingHeight;
-                HousingView.CasingWidth = prject.HousingViewModel.CasingWidth;
-                HousingView.DriveType = prject.HousingViewModel.DriveType;
-                HousingView.SelectedDriveType = prject.HousingViewModel.SelectedDriveType;
-                HousingView.IsCoated = prject.HousingViewModel.IsCoated;
+                HousingView.HasHousing = project.HousingViewModel.HasHousing;
+                HousingView.HasPurge = project.HousingViewModel.HasPurge;
+                HousingView.PurgeType = project.HousingViewModel.PurgeType;
+                HousingView.HousingVertical = project.HousingViewModel.HousingVertical;
+                HousingView.DrivePosition = project.HousingViewModel.DrivePosition;
+                HousingView.SelectedCasingIndex = project.HousingViewModel.SelectedCasingIndex;
+                HousingView.CustomDimensions = project.HousingViewModel.CustomDimensions;
+                HousingView.CasingDepth = project.HousingViewModel.CasingDepth;
+                HousingView.CasingHeight = project.HousingViewModel.CasingHeight;
+                HousingView.CasingWidth = project.HousingViewModel.CasingWidth;
+                HousingView.DriveType = project.HousingViewModel.DriveType;
+                HousingView.SelectedDriveType = project.HousingViewModel.SelectedDriveType;
+                HousingView.IsCoated = project.HousingViewModel.IsCoated;
             }
             catch (Exception)
             {
