@@ -27,7 +27,7 @@ namespace ZalmeVia.ViewModels
         private double D_min_extended, D_max_extended;
         private List<DiameterModel> rotorDiameter = new List<DiameterModel>();
         private List<string> waveHeight;
-        private string selectedWaveHeight = Extensions.GetDescription<ARotor.WaveType>(ARotor.WaveType.L);
+        private string selectedWaveHeight = Extensions.GetDescription(ARotor.WaveType.L);
         private int selectedRotorDiameter;
         private string selectedFoilType = Extensions.GetDescription(ARotor.FoilType.AL);
         private int selectedFoilIndex;
